@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable()]
+public class PropertyBetweenScene : MonoBehaviour
+{
+	public int tutorialLevel;
+}
