@@ -125,7 +125,7 @@ public class GameLevelController : MonoBehaviour
 		GameFlagController.currentLevel ++ ;
 		instructionText.text= "Level "+GameFlagController.currentLevel;
 		instructionText.active = true ;
-		StartCoroutine(Fade.use.Alpha(instructionText.material, 0, 1f, 4, EaseType.EaseInOut));
+		StartCoroutine(Fade.use.Alpha(instructionText.material, 0, 1f, 4, EaseType.easeInOut));
 		
 		if(GameFlagController.currentLevel == 4 ) {
 			print("GADone");
