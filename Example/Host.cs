@@ -88,7 +88,7 @@ public class Host
 	{
 		Touches(from, TouchPhase.Began);
 		for (int i = 1; i <= frames; i++)
-			Touches(Vector2.Lerp(from, to, (float)i / frames), TouchPhase.Moved);
+			Touches(from + (to - from) * ((float)i / frames), TouchPhase.Moved);
 		Touches(to, TouchPhase.Ended);
 		EngineHost.SetTouches();
 	}
