@@ -211,6 +211,7 @@ namespace UnityEngine
 			return Div (Quaternion.Inverse (localRotation) * (p - localPosition), localScale);
 		}
 		public int childCount => children.Count;
+		public Transform GetChild (int index) => children [index];
 		public IEnumerator GetEnumerator () => children.ToArray ().GetEnumerator ();
 		public Transform Find (string name)
 		{
