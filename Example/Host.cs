@@ -17,9 +17,10 @@ public class Host
 	public void RunAll (TextReader input)
 	{
 		string line;
-		while ((line = input.ReadLine()) != null)
-			if (!Run(line))
-				return;
+		while ((line = input.ReadLine()) != null && Run(line)) {
+		}
+		// As the device does when the game quits.
+		PlayerPrefs.Save();
 	}
 
 	// Runs one command; false on quit.

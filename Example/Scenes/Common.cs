@@ -59,14 +59,14 @@ public static partial class Scenes
 		return click;
 	}
 
-	// A text button: a text with a touch texture under it, as GUITextClickEvent expects.
+	// A text button: a text with a touch texture on it, named NAME_touch, as GUITextClickEvent expects.
 	static GUITextClickEvent TextButton (string name, float x, float y, Component receiver, string action, Transform parent = null)
 	{
 		GUIText text = Text(name, x, y, name, parent);
 		GUITextManager manager = Add<GUITextManager>(text.gameObject);
 		manager.gui = text;
 		manager.fontSize = 24;
-		GUITextClickEvent click = Add<GUITextClickEvent>(Tex(name + " touch", x, y, 160, 40, text.transform).gameObject);
+		GUITextClickEvent click = Add<GUITextClickEvent>(Tex(name.Replace(' ', '_') + "_touch", 0, 0, 160, 40, text.transform).gameObject);
 		click.clickSignal = Signal(receiver, action);
 		Sound(click.gameObject, "click", 0.2f);
 		return click;
