@@ -106,9 +106,6 @@ public class GameEndController : MonoBehaviour
 	
 	public virtual IEnumerator onBack2MainPage() 
  	{  
-	 			if( dialog ) {
-						yield break;
-					}	
 					
 					Destroy(this.topborder) ;
        		Destroy(this.bottomBorder) ;				
