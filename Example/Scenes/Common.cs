@@ -72,6 +72,14 @@ public static partial class Scenes
 		return click;
 	}
 
+	// One of the rings FireProgress charges.
+	static GameObject Ring (string name, FireProgress progress)
+	{
+		GameObject ring = Obj(name, progress.transform);
+		Add<Renderer>(ring);
+		return ring;
+	}
+
 	static AudioSource Sound (GameObject owner, string clip, float length)
 	{
 		AudioSource source = Add<AudioSource>(owner);

@@ -35,9 +35,9 @@ public static partial class Scenes
 		Add<EnemyHitColider>(enemy).explosionPrefab = explosion.transform;
 		FireProgress progress = Add<FireProgress>(Obj("FireProgress", enemy.transform, new Vector3(0, 3, 0)));
 		progress.enemyAttack = attack;
-		progress.outerCircel = NavyRing("OuterRing", progress);
-		progress.middleCircel = NavyRing("MiddleRing", progress);
-		progress.innerCircel = NavyRing("InnerRing", progress);
+		progress.outerCircel = Ring("OuterRing", progress);
+		progress.middleCircel = Ring("MiddleRing", progress);
+		progress.innerCircel = Ring("InnerRing", progress);
 		spawn.prefab = enemy.transform;
 
 		// The HUD.
@@ -149,13 +149,6 @@ public static partial class Scenes
 		GameObject congratPage = Obj("CongratulationPage");
 		congratPage.active = false;
 		level.congratPage = congratPage.transform;
-	}
-
-	static GameObject NavyRing (string name, FireProgress progress)
-	{
-		GameObject ring = Obj(name, progress.transform);
-		Add<Renderer>(ring);
-		return ring;
 	}
 
 	// A whole-screen page texture, hidden; at y 1 it is anchored at the top left.

@@ -72,9 +72,9 @@ public static partial class Scenes
 		Add<EnemyHitColider>(ship).explosionPrefab = EngineHost.CreatePrefab("Explosion").transform;
 		FireProgress progress = Add<FireProgress>(Obj("FireProgress", ship.transform, new Vector3(0, 12, 0)));
 		progress.enemyAttack = attack;
-		progress.outerCircel = TutorialRing("OuterCircle", progress);
-		progress.middleCircel = TutorialRing("MiddleCircle", progress);
-		progress.innerCircel = TutorialRing("InnerCircle", progress);
+		progress.outerCircel = Ring("OuterCircle", progress);
+		progress.middleCircel = Ring("MiddleCircle", progress);
+		progress.innerCircel = Ring("InnerCircle", progress);
 		ship.active = false;
 		tutorial.trainningShip = ship.transform;
 
@@ -90,12 +90,5 @@ public static partial class Scenes
 		sounds.music = Sound(Obj("Music", game.transform), "tutorialMusic", 60);
 		sounds.music.loop = sounds.music.playOnAwake = true;
 		sounds.sfx = new AudioSource[] { hits.lowHealthSound, attack.fireSound1, attack.fireSound2 };
-	}
-
-	static GameObject TutorialRing (string name, FireProgress progress)
-	{
-		GameObject ring = Obj(name, progress.transform);
-		Add<Renderer>(ring);
-		return ring;
 	}
 }
