@@ -50,6 +50,7 @@ public class Host
 			case "prefs": EngineHost.Output(EngineHost.Prefs()); break;
 			case "console": EngineHost.Output(Convert.ToString(CommandConsole.Run(rest))); break;
 			case "show": EngineHost.FindAny(rest).active = true; break;
+			case "send": EngineHost.FindAny(a[1]).SendMessage(a[2]); break;
 			case "quit": return false;
 			default: EngineHost.Output("unknown command: " + a[0]); break;
 			}

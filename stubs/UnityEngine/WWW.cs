@@ -30,6 +30,9 @@ namespace UnityEngine
 		{
 			this.url = url;
 			try {
+				// Without network the device's request fails.
+				if (!EngineHost.reachable)
+					throw new HttpRequestException("Network is unreachable");
 				var uri = new Uri(url);
 				var setting = Environment.GetEnvironmentVariable("SEAOFFIRE_WWW");
 				if (!string.IsNullOrEmpty(setting)) {
