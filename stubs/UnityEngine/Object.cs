@@ -90,7 +90,7 @@ namespace UnityEngine
 		public GUIText guiText => GetComponent<GUIText> ();
 		public AudioSource audio => GetComponent<AudioSource> ();
 		public Renderer renderer => GetComponent<Renderer> ();
-		public Rigidbody rigidbody => GetComponent<Rigidbody> ();
+		internal Rigidbody rigidbody => GetComponent<Rigidbody> ();
 	}
 
 	public class Component : Object
@@ -106,7 +106,6 @@ namespace UnityEngine
 		public GUIText guiText => gameObject.guiText;
 		public AudioSource audio => gameObject.audio;
 		public Renderer renderer => gameObject.renderer;
-		public Rigidbody rigidbody => gameObject.rigidbody;
 		public Component GetComponent (Type type) => gameObject.GetComponent (type);
 		public Component GetComponent (string type) => gameObject.GetComponent (type);
 		public T GetComponent<T> () where T : Component => gameObject.GetComponent<T> ();
@@ -211,7 +210,6 @@ namespace UnityEngine
 			return Div (Quaternion.Inverse (localRotation) * (p - localPosition), localScale);
 		}
 		public int childCount => children.Count;
-		public Transform GetChild (int index) => children [index];
 		public IEnumerator GetEnumerator () => children.ToArray ().GetEnumerator ();
 		public Transform Find (string name)
 		{
