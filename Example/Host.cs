@@ -51,6 +51,7 @@ public class Host
 			case "console": EngineHost.Output(Convert.ToString(CommandConsole.Run(rest))); break;
 			case "show": EngineHost.FindAny(rest).active = true; break;
 			case "send": EngineHost.FindAny(a[1]).SendMessage(a[2]); break;
+			case "where": Transform at = EngineHost.FindAny(rest).transform; EngineHost.Output(rest + " at " + at.position + " turned " + at.eulerAngles); break;
 			case "quit": return false;
 			default: EngineHost.Output("unknown command: " + a[0]); break;
 			}
@@ -129,7 +130,7 @@ public class Host
 				EngineHost.Output("texture " + o.name + " " + texture.GetScreenRect() + " " + (texture.texture ? texture.texture.name : "-") + " alpha " + texture.color.a.ToString("0.00", CultureInfo.InvariantCulture));
 			GUIText text = o.guiText;
 			if (text && text.enabled)
-				EngineHost.Output("text " + o.name + " \"" + text.text.Replace("\n", "\\n") + "\" alpha " + text.material.color.a.ToString("0.00", CultureInfo.InvariantCulture));
+				EngineHost.Output("text " + o.name + " \"" + text.text.Replace("\n", "\\n") + "\" size " + text.fontSize + " offset " + text.pixelOffset + " alpha " + text.material.color.a.ToString("0.00", CultureInfo.InvariantCulture));
 		}
 		Camera camera = Camera.main;
 		if (!camera)

@@ -13,8 +13,8 @@ public class ExtrasTests
 	{
 		using (HostRun run = new HostRun()) {
 			// Only the control under the swipe turns: 480 px over 288 px a step rounds to 2 quarter turns.
-			run.Run("load Example3D\nrun 20\nswipe 800 430 320 430 10\nrun 60");
-			Assert.Equal(180, At("Upper").eulerAngles.y, 1);
+			string output = run.Run("load Example3D\nrun 20\nswipe 800 430 320 430 10\nrun 60\nwhere Upper");
+			Assert.Contains("Upper at (0.0, 2.0, 0.0) turned (0.0, 180.0, 0.0)", output);
 			Assert.Equal(0, At("Lower").eulerAngles.y % 360, 1);
 			run.Run("load Example3D2\nrun 2\nswipe 700 300 300 300 10\nrun 60");
 			Assert.Equal(180, At("Box").eulerAngles.y, 1);

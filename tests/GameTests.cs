@@ -127,9 +127,10 @@ public class GameTests
 			Assert.Equal(4, level.seaStateRate);
 			// From level 2 the sea rocks the ship.
 			Assert.NotEqual(0, Gun.eulerAngles.x, 1);
-			output = Survive(run, 3600) + run.Run("print");
+			output = Survive(run, 3600) + run.Run("print\naudio");
 			Assert.Contains("GADone", output);
 			Assert.Contains("texture Congratulations", output);
+			Assert.Contains("playing Congratulations congrats", output);
 			Assert.Equal(0, Time.timeScale);
 			Assert.Equal(3, Enemies.childCount);
 			Assert.Contains("Game continued", run.Run("tap CONTINUE\nrun 1"));
@@ -148,6 +149,7 @@ public class GameTests
 			Assert.Contains("Game failed", output);
 			Assert.Contains("text DisplayLevel \"YOU HAVE REACHED LEVEL   :   1\"", output);
 			Assert.DoesNotContain("playing Music", output);
+			Assert.Contains("playing GameOver gameOver", output);
 			Assert.Equal(0, Time.timeScale);
 			// QUIT asks: NO closes the dialog, YES goes to the main menu.
 			output = run.Run("tap QUIT\nrun 1\nprint\nclick NO\nrun 1");
@@ -175,6 +177,7 @@ public class GameTests
 			GameTImeController clock = HostRun.Find<GameTImeController>("GameController");
 			Assert.Equal(0.75f, clock.music.volume);
 			Assert.Equal(0.25f, clock.timesUpSound.volume);
+			Assert.Equal(0.25f, EngineHost.FindAny("PAUSE").audio.volume);
 			Assert.False(clock.music.mute);
 			Assert.Equal(1, PlayerPrefs.GetInt("Mute"));
 			Assert.True(GameFlagController.enableGeoScope);

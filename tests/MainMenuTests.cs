@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -31,6 +32,9 @@ public class MainMenuTests
 			Assert.Contains("Analytics: MainMenu/START_GAME 1", run.Run(Menu + "tap START\nrun 2"));
 			Assert.Equal("TutorialBase", Application.loadedLevelName);
 			Assert.Equal(1, PlayerPrefs.GetInt("savedFirstRun"));
+			// The game quits, saving its prefs; a second launch on the same data folder.
+			run.host.RunAll(new StringReader(""));
+			new Host();
 			run.Run(Menu + "tap START\nrun 3");
 			Assert.Equal("NavyBase", Application.loadedLevelName);
 		}
@@ -109,7 +113,9 @@ public class MainMenuTests
 		using (HostRun run = new HostRun("1920x1280")) {
 			run.Run(Menu);
 			Assert.Equal("(x:-128.00, y:-48.00, width:256.00, height:96.00)", HostRun.Find<GUITexture>("START").pixelInset.ToString());
-			Assert.Equal(48, HostRun.Find<GUIText>("LEARN MORE").fontSize);
+			Assert.Contains("text LEARN MORE \"LEARN MORE\" size 48 offset (0.0, 0.0) alpha", run.Run("print"));
+			// The game's joystick base lies under its stick.
+			Assert.Contains("texture leftJoyBase (x:120.00, y:120.00, width:256.00, height:256.00)", run.Run("load NavyBase\nrun 3\nprint"));
 		}
 		using (HostRun run = new HostRun("1024x768")) {
 			run.Run(Menu);

@@ -96,16 +96,18 @@ public class WebTests : IDisposable
 	public void J20_ContactFormPausesTakesInputAndSubmitPostsBothForms ()
 	{
 		using (HostRun run = Host()) {
-			run.Run(Game + "show ContactForm\nrun 3\nclickat 0 0.5 0.5\ntype Sam Lee\nclick Select\nclick Diploma\nrun 1");
+			run.Run(Game + "show ContactForm\nrun 3\nclickat 0 0.5 0.5\ntype Sam Lee\nclickat 1 0.5 0.5\ntype sam@mail.example\nclickat 5 0.5 0.5\ntype 91234567\nclick Select\nclick O/N Level\nrun 1");
 			Assert.Equal(0, Time.timeScale);
 			Assert.Contains(EngineHost.Draws, d => d.Kind == "TextField" && d.Text == "Sam Lee");
-			Assert.Contains(EngineHost.Draws, d => d.Kind == "Button" && d.Text == "Diploma");
-			Assert.DoesNotContain(EngineHost.Draws, d => d.Text == "Select" || d.Text == "O/N Level");
+			Assert.Contains(EngineHost.Draws, d => d.Kind == "Button" && d.Text == "O/N Level");
+			Assert.DoesNotContain(EngineHost.Draws, d => d.Text == "Select" || d.Text == "Diploma");
 			Assert.Equal(2, Count(run.Run("tap SUBMIT\nrun 2"), "Submit success"));
 			Assert.False(EngineHost.FindAny("ContactForm").activeSelf);
 			Assert.Equal(1, Time.timeScale);
-			Assert.Contains("register.ashx: reqHighestQualification=Diploma", log.ToString());
-			Assert.Contains("sendmail.asp: query2=Other Vocations", log.ToString());
+			foreach (string posted in new[] { "reqName=Sam Lee", "reqEmail=sam@mail.example", "reqContactNo=91234567", "reqHighestQualification=O/N Level" })
+				Assert.Contains("register.ashx: " + posted, log.ToString());
+			foreach (string posted in new[] { "name=Sam Lee", "email=sam@mail.example", "contact=91234567", "query2=Other Vocations" })
+				Assert.Contains("sendmail.asp: " + posted, log.ToString());
 		}
 	}
 

@@ -7,15 +7,15 @@ public class ContactForm : MonoBehaviour
 	
 	float textFieldWidth = (float)190;
 	float textFieldHeight = (float)30;
-	string nameStr = string.Empty;
-	string email = string.Empty;
-	string nric = string.Empty;
-	string citizenship = string.Empty;
-	string nsfStatus = string.Empty;
-	string contactNoStr = string.Empty;
+	public string nameStr = string.Empty;
+	public string email = string.Empty;
+	public string nric = string.Empty;
+	public string citizenship = string.Empty;
+	public string nsfStatus = string.Empty;
+	public string contactNoStr = string.Empty;
 	string qualification = string.Empty;
 	string vocation = string.Empty;
-	string message = string.Empty;
+	public string message = string.Empty;
 	GUIContent[] comboBoxList;
 	ComboBox comboBoxControl;
 	GUIStyle listStyle = new GUIStyle();
@@ -79,7 +79,7 @@ public class ContactForm : MonoBehaviour
 		message = GUI.TextField(new Rect(xPos , yPos , textFieldWidth, textFieldHeight + 50 * Screen.height / 640), message, 25);
 		
 		GUI.enabled = true;
-		comboBoxControl.Show();
+		qualification = comboBoxList[comboBoxControl.Show()].text;
 		
 		
 		
@@ -89,15 +89,15 @@ public class ContactForm : MonoBehaviour
 	{
 		print("Submit form");
 		WWWForm form = new WWWForm();
-		form.AddField("reqName", "test.user@mail.example");
-		form.AddField("reqContactNo", "80001234");
-		form.AddField("reqEmail", "test.user@mail.example");
+		form.AddField("reqName", nameStr);
+		form.AddField("reqContactNo", contactNoStr);
+		form.AddField("reqEmail", email);
 		form.AddField("reqCourseOfStudy", "test.user@mail.example");
-		form.AddField("reqNRIC", "S0000000A");
-		form.AddField("reqHighestQualification", "Diploma");
-		form.AddField("reqCitizenship", "test.user@mail.example");
+		form.AddField("reqNRIC", nric);
+		form.AddField("reqHighestQualification", qualification);
+		form.AddField("reqCitizenship", citizenship);
 		form.AddField("reqGPA", "4.0");
-		form.AddField("reqNSFStatus", "test.user@mail.example");
+		form.AddField("reqNSFStatus", nsfStatus);
 		form.AddField("reqEvent", "1");
 		
 		Hashtable headers = new Hashtable();

@@ -282,16 +282,17 @@ bool t = true;
 	{ 
 		print("Submit form");
 		
+		ContactForm contact = formObject.GetComponent<ContactForm>();
 		WWWForm form = new WWWForm();										
-		form.AddField("name", "Melnoza SELLEVEX Testing");
-		form.AddField("contact", "Melnoza SELLEVEX Testing");
-		form.AddField("email", "Melnoza SELLEVEX Testing");
+		form.AddField("name", contact.nameStr);
+		form.AddField("contact", contact.contactNoStr);
+		form.AddField("email", contact.email);
 		form.AddField("query", "Melnoza SELLEVEX Testing");
-		form.AddField("nric", "Melnoza SELLEVEX Testing");
+		form.AddField("nric", contact.nric);
 		form.AddField("query2", "Other Vocations");
-		form.AddField("citizenship", "Melnoza SELLEVEX Testing");
-		form.AddField("message", "Melnoza SELLEVEX Testing");
-		form.AddField("nsfstatus", "Melnoza SELLEVEX Testing");
+		form.AddField("citizenship", contact.citizenship);
+		form.AddField("message", contact.message);
+		form.AddField("nsfstatus", contact.nsfStatus);
 		
 		
 		Hashtable headers = new Hashtable();

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 // The game: the gun, enemies circling and firing back, the clock and levels, pause, game over, sharing and links.
@@ -17,8 +18,7 @@ public static partial class Scenes
 		Joystick leftJoystick;
 		FireMissile fire;
 		PlayerRelativeControl player = Player(out leftJoystick, out fire);
-		GUITexture joyBase = Tex("leftJoyBase", 0, 0, 128, 128);
-		joyBase.pixelInset = new Rect(60, 60, 128, 128);
+		GUITexture joyBase = Scaled(Tex("leftJoyBase", 0, 0, 128, 128), 128, 128, 60, 60);
 
 		// Enemies: cloned around the spawn centre into "Enemylist".
 		Obj("Enemylist");
@@ -58,7 +58,6 @@ public static partial class Scenes
 		hits.playerLives = 3;
 		hits.lowHealthSound = Sound(Obj("LowHealthSound"), "lowHealth", 2);
 		clock.timesUpSound = Sound(Obj("TimesUpSound"), "timesUp", 3);
-		clock.sfx = new AudioSource[] { clock.timesUpSound, hits.lowHealthSound };
 		clock.leftJoyStick = leftJoystick.gameObject;
 		clock.leftJoyBase = joyBase.gameObject;
 		sea.player = player.transform;
@@ -71,15 +70,13 @@ public static partial class Scenes
 		clock.gyroBG.texture = Art("GyroOn");
 		clock.gyroTexture = Art("GyroOff");
 
-		// The music: a playlist, and the pause, congratulations and game-over tunes.
+		// The music: a playlist and the pause tune; the congratulations and game-over tunes play on their pages.
 		GameObject music = Obj("Music");
 		BGMController playlist = Add<BGMController>(music);
 		playlist.bgmList = new AudioClip[] { new AudioClip("battle1", 20), new AudioClip("battle2", 15) };
 		level.music = clock.music = Add<AudioSource>(music);
 		clock.music.clip = playlist.bgmList[0];
 		clock.pauseBGM = Sound(Obj("PauseMusic"), "pause", 30);
-		clock.congratsBGM = Sound(Obj("CongratsMusic"), "congrats", 30);
-		clock.gameOverBGM = Sound(Obj("GameOverMusic"), "gameOver", 30);
 
 		// Pause: continue, quit, and the two volume rods.
 		GUITexture pause = NavyPage("PauseScreen", 0);
@@ -93,6 +90,8 @@ public static partial class Scenes
 		GUITexture congrats = NavyPage("Congratulations", 0);
 		level.congrats = congrats;
 		clock.congratPage = congrats.transform;
+		clock.congratsBGM = Sound(congrats.gameObject, "congrats", 30);
+		clock.congratsBGM.playOnAwake = true;
 		NavyOn(congrats, "CONTINUE", 0.3f, 0.3f, level, "onContinue");
 		NavyOn(congrats, "REDEEM", 0.5f, 0.3f, level, "onRedeemQRCode");
 		NavyOn(congrats, "SHARE", 0.7f, 0.3f, end, "share");
@@ -103,7 +102,10 @@ public static partial class Scenes
 
 		// The game-over page, anchored at the top left as GUIOnTop draws it.
 		GUITexture over = NavyPage("GameOver", 1);
-		Add<GUIOnTop>(over.gameObject).depth = 1;
+		// Behind the share box, which SharePopupBox draws at depth 2.
+		Add<GUIOnTop>(over.gameObject).depth = 3;
+		clock.gameOverBGM = Sound(over.gameObject, "gameOver", 30);
+		clock.gameOverBGM.playOnAwake = true;
 		clock.gameOver = end.gameOver = over;
 		clock.gameOverPage = social.gameOver = over.transform;
 		GUIText reached = Text("DisplayLevel", 0.5f, 0.6f);
@@ -149,6 +151,9 @@ public static partial class Scenes
 		GameObject congratPage = Obj("CongratulationPage");
 		congratPage.active = false;
 		level.congratPage = congratPage.transform;
+
+		// The effects: the two alarms and every button's click.
+		clock.sfx = new AudioSource[] { clock.timesUpSound, hits.lowHealthSound }.Concat(EngineHost.Objects().Select(o => o.GetComponent<GUIClickEvent>()).Where(c => c).Select(c => c.audio)).ToArray();
 	}
 
 	// A whole-screen page texture, hidden; at y 1 it is anchored at the top left.

@@ -494,7 +494,7 @@ namespace UnityEngine
 					if (i < 2)
 						continue;
 					string k = l.Substring (2, i - 2), v = l.Substring (i + 1);
-					d [k] = l [0] == 'i' ? int.Parse (v, CultureInfo.InvariantCulture) : float.Parse (v, CultureInfo.InvariantCulture);
+					d [k] = l [0] == 'i' ? (object) int.Parse (v, CultureInfo.InvariantCulture) : float.Parse (v, CultureInfo.InvariantCulture);
 				}
 			return d;
 		}
