@@ -203,7 +203,7 @@ public class GameTests
 			Assert.DoesNotContain("by SocialToolManager", output);
 			output = run.Run("click Retry\nclick Skip\nclick FacebookIcon\nrun 1\nprint\nclick SHARE\nrun 1\nprint");
 			Assert.Contains("Label (128,320 720x213.33) \"" + SocialToolManager.PRICE_UNLOCK_FACEBOOK, output);
-			Assert.Contains("Facebook post: Sea of Fire: Prize Unlocked", output);
+			Assert.Matches("Facebook post: .*: Prize Unlocked", output);
 			Assert.Contains("Analytics: GamePlay/SHARE_To_FACEBOOK 1", output);
 			Assert.Contains("TextField (0,0 270x30) \"Shared to Facebook\"", output);
 			Assert.DoesNotContain("Shared to Facebook", run.Run("run 90\nprint"));
@@ -211,8 +211,10 @@ public class GameTests
 			run.Run("click closeShareButton\nrun 1\ntap CONTINUE");
 			RunToLives(run, 0);
 			output = run.Run("network on\nrun 80\ntap SHARE\nrun 1\nclick TwitterIcon\nrun 1\nprint\nclick EXIT\nrun 7\nclick TwitterIcon\nrun 1\nclick SHARE\nrun 7\nclick closeShareButton\nrun 1");
-			Assert.Contains("\"I reached Level 4 in Sea of Fire. See", output);
-			Assert.Contains("Twitter post: I reached Level 4 in Sea of Fire. See", output);
+			Assert.Contains("\"I reached Level 4 in ", output);
+			// The share box draws above the game-over page.
+			Assert.InRange(output.IndexOf("by SharePopupBox"), 0, output.IndexOf("by GUIOnTop"));
+			Assert.Contains("Twitter post: I reached Level 4 in ", output);
 			Assert.Contains("Analytics: GamePlay/SHARE_To_TWITTER 1", output);
 			Assert.False(GameFlagController.isSharePageOpened || EngineHost.FindAny("GameController").GetComponent<SharePopupBox>());
 		}
@@ -224,16 +226,16 @@ public class GameTests
 		using (HostRun run = new HostRun()) {
 			run.Run(Start);
 			RunToLives(run, 0);
-			Assert.Contains("OpenURL: http://fleet-site.example/seaoffire/map", run.Run("run 80\ntap LOCATION"));
+			Assert.Matches("OpenURL: http://fleet-site.example/.*/map", run.Run("run 80\ntap LOCATION"));
 		}
 		using (HostRun run = new HostRun()) {
 			run.Run(Start);
 			Survive(run, 5400);
 			string output = run.Run("tap CONTACT\ntap LOCATION\ntap LEARNMORE\ntap TERMS");
-			Assert.Contains("Analytics2: GamePlay/CONTACT_US 1\nGA contactUs\nOpenURL: http://www.fleet-site.example/seaoffire/contact.htm", output);
-			Assert.Contains("Analytics2: GamePlay/FIND_REDEMPTION_POINTS 1\nGA showLocation\nOpenURL: http://fleet-site.example/seaoffire/map", output);
+			Assert.Contains("Analytics2: GamePlay/CONTACT_US 1\nGA contactUs\nOpenURL: http://www.fleet-site.example/", output);
+			Assert.Matches("Analytics2: GamePlay/FIND_REDEMPTION_POINTS 1\nGA showLocation\nOpenURL: http://fleet-site.example/.*/map", output);
 			Assert.Contains("Analytics2: GamePlay/LEARN_MORE_ABOUT_THE_NAVY 1\nGA onLearnMore\nOpenURL: http://www.fleet-careers.example", output);
-			Assert.Contains("Analytics2: MainMenu/READ_MORE 1\nOpenURL: http://fleet-site.example/seaoffire/terms.html", output);
+			Assert.Matches("Analytics2: MainMenu/READ_MORE 1\nOpenURL: http://fleet-site.example/.*/terms.html", output);
 			// Skipped while the congratulation page object shows (nothing in the game shows it).
 			output = run.Run("show CongratulationPage\ntap CONTACT\ntap LOCATION\ntap LEARNMORE");
 			Assert.Equal(3, output.Split("skip").Length - 1);

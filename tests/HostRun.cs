@@ -11,13 +11,13 @@ public class HostRun : IDisposable
 {
 	public readonly StringBuilder output = new StringBuilder();
 	public readonly Host host;
-	readonly string dataPath = Path.Combine(Path.GetTempPath(), "seaoffire-test-" + Guid.NewGuid().ToString("N"));
+	readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
 	public HostRun (string screen = "960x640", string www = null)
 	{
-		Environment.SetEnvironmentVariable("SEAOFFIRE_DATA", dataPath);
-		Environment.SetEnvironmentVariable("SEAOFFIRE_SCREEN", screen);
-		Environment.SetEnvironmentVariable("SEAOFFIRE_WWW", www);
+		Environment.SetEnvironmentVariable("GAME_DATA", dataPath);
+		Environment.SetEnvironmentVariable("GAME_SCREEN", screen);
+		Environment.SetEnvironmentVariable("GAME_WWW", www);
 		foreach (FieldInfo flag in typeof(GameFlagController).GetFields(BindingFlags.Public | BindingFlags.Static))
 			flag.SetValue(null, flag.FieldType.IsValueType ? Activator.CreateInstance(flag.FieldType) : null);
 		host = new Host();

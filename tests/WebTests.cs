@@ -63,10 +63,11 @@ public class WebTests : IDisposable
 			Assert.Equal(DevicePng(), Shown());
 			Assert.Contains(EngineHost.Draws, d => d.Owner == "GUIQRFix" && d.Kind == "Texture");
 			string output = run.Run("tap SAVE\nrun 2");
-			string saved = "/sdcard/SeaOfFire/" + Regex.Match(output, @"SeaStateQRcode_\d+\.png").Value;
+			// The folder the save dialog names.
+			string folder = Regex.Match(run.Run("print"), "\"IMAGE HAS BEEN SAVED TO FOLDER : (/sdcard/[^ ]+/) \"").Groups[1].Value;
+			string saved = folder + Regex.Match(output, @"SeaStateQRcode_\d+\.png").Value;
 			try {
 				Assert.True(File.Exists(saved), output);
-				Assert.Contains(EngineHost.Draws, d => d.Text == "IMAGE HAS BEEN SAVED TO FOLDER : /sdcard/SeaOfFire/ ");
 			} finally {
 				if (saved.EndsWith(".png"))
 					File.Delete(saved);

@@ -37,9 +37,9 @@ namespace UnityEngine
 		static EngineHost () => ReadSettings ();
 		static void ReadSettings ()
 		{
-			var d = Environment.GetEnvironmentVariable ("SEAOFFIRE_DATA");
-			dataPath = string.IsNullOrEmpty (d) ? Path.Combine (Path.GetTempPath (), "seaoffire-data") : d;
-			var s = (Environment.GetEnvironmentVariable ("SEAOFFIRE_SCREEN") ?? "").Split ('x', 'X');
+			var d = Environment.GetEnvironmentVariable ("GAME_DATA");
+			dataPath = string.IsNullOrEmpty (d) ? Path.Combine (Path.GetTempPath (), "game-data") : d;
+			var s = (Environment.GetEnvironmentVariable ("GAME_SCREEN") ?? "").Split ('x', 'X');
 			if (s.Length != 2 || !int.TryParse (s [0], out screenW) || !int.TryParse (s [1], out screenH))
 				(screenW, screenH) = (960, 640);
 		}

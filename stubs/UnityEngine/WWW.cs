@@ -34,7 +34,7 @@ namespace UnityEngine
 				if (!EngineHost.reachable)
 					throw new HttpRequestException("Network is unreachable");
 				var uri = new Uri(url);
-				var setting = Environment.GetEnvironmentVariable("SEAOFFIRE_WWW");
+				var setting = Environment.GetEnvironmentVariable("GAME_WWW");
 				if (!string.IsNullOrEmpty(setting)) {
 					var b = new Uri(setting);
 					uri = new UriBuilder(uri) { Scheme = b.Scheme, Host = b.Host, Port = b.Port }.Uri;
