@@ -19,9 +19,13 @@ public class ExtrasTests
 			run.Run("load Example3D2\nrun 2\nswipe 700 300 300 300 10\nrun 60");
 			Assert.Equal(180, At("Box").eulerAngles.y, 1);
 			// The carousel starts on the middle object; one step left centres and lifts the next one.
-			run.Run("load Example3DObjects\nrun 2\nswipe 700 300 460 300 10\nrun 60");
-			Assert.Equal(new Vector3(0, 1, 0), At("Object 3").position);
-			Assert.Equal(new Vector3(-28.75f, 0, 0), At("Object 2").position);
+			// Placed at height 2, they keep it.
+			run.Run("load Example3DObjects");
+			for (int i = 0; i < 5; i++)
+				At("Object " + i).position = new Vector3(0, 2, 0);
+			run.Run("run 2\nswipe 700 300 460 300 10\nrun 60");
+			Assert.Equal(new Vector3(0, 3, 0), At("Object 3").position);
+			Assert.Equal(new Vector3(-28.75f, 2, 0), At("Object 2").position);
 		}
 	}
 

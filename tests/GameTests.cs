@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -162,6 +163,18 @@ public class GameTests
 			RunToLives(run, 0);
 			run.Run("run 80\ntap QUIT\nrun 1\nclick YES\nrun 2");
 			Assert.Equal("MainScreen", Application.loadedLevelName);
+		}
+	}
+
+	[Fact]
+	public void J15_LastLifeLostAsTheClockRunsOutEndsTheGame ()
+	{
+		using (HostRun run = new HostRun()) {
+			run.Run(Start);
+			GameTImeController clock = HostRun.Find<GameTImeController>("GameController");
+			typeof(GameTImeController).GetField("currentTime", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(clock, 0.01f);
+			HostRun.Find<HitAnimataionController>("GameController").playerLives = 0;
+			Assert.Contains("Game failed", run.Run("run 1"));
 		}
 	}
 

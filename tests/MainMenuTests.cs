@@ -81,6 +81,9 @@ public class MainMenuTests
 			Assert.Equal("TutorialScreen", Application.loadedLevelName);
 			TutorialMenuController menu = HostRun.Find<TutorialMenuController>("TutorialMenuController");
 			Assert.Equal(3, menu.currentMenuId);
+			// The tutorial menu keeps the sound on, as Mute says.
+			GamePlayController game = HostRun.Find<GamePlayController>("GamePlayController");
+			Assert.False(game.music.mute || game.sfx.Any(s => s.mute));
 			Assert.Equal(0, EngineHost.FindAny("Lesson 4").transform.position.x, 3);
 			Assert.Equal(1, EngineHost.FindAny("Lesson 1").transform.position.x, 3);
 			Assert.DoesNotContain(EngineHost.Draws, d => d.Kind == "Scrollbar");

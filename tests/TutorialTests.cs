@@ -14,6 +14,7 @@ public class TutorialTests
 	}
 
 	static string Instruction () { return HostRun.Find<GUIText>("InstructionText").text; }
+	static float Alpha () { return HostRun.Find<GUIText>("InstructionText").material.color.a; }
 	static float Overlay () { return Enumerable.Range(1, 4).Max(i => HostRun.Find<GUITexture>("HitTexture" + i).color.a); }
 
 	// Back on the tutorial menu at that lesson's page, the lesson's object gone.
@@ -36,6 +37,9 @@ public class TutorialTests
 			Assert.Equal(80, EngineHost.FindAny("Player Relative Controls").transform.eulerAngles.y, 1);
 			Assert.Equal(350, EngineHost.FindAny("CameraOffset").transform.eulerAngles.x, 1);
 			Assert.Equal("Your gun is not aimed at the target. Adjust your bearing.", Instruction());
+			// The warning fades in once.
+			run.Run("run 10");
+			Assert.Equal(1, Alpha());
 			string output = run.Run("hold LeftJoystick -64 0 45\nrun 70");
 			Assert.Contains("Success", output);
 			Assert.Equal("MISSION ACCOMPLISHED", HostRun.Find<GUIText>("TitleText").text);
@@ -52,8 +56,12 @@ public class TutorialTests
 			string output = run.Run("load TutorialBase\nrun 170\nhold LeftJoystick 64 0 15\nrun 70");
 			Assert.Equal("ELEVATION", HostRun.Find<GUIText>("LevelLabel").text);
 			Assert.DoesNotContain("Success", output);
+			// Level, the gun is only told to aim; lowered, it is warned, and the warning fades in once.
+			Assert.StartsWith("Aim your gun on the target at the correct elevation.", Instruction());
+			run.Run("hold LeftJoystick 0 -32 15\nrun 40");
 			Assert.EndsWith("Adjust your elevation.", Instruction());
-			output = run.Run("hold LeftJoystick 0 32 30\nrun 70");
+			Assert.Equal(1, Alpha());
+			output = run.Run("hold LeftJoystick 0 32 45\nrun 70");
 			Assert.Equal(350, EngineHost.FindAny("CameraOffset").transform.eulerAngles.x, 1);
 			Assert.Contains("Success", output);
 			run.Run("run 150");

@@ -97,7 +97,7 @@ public class WebTests : IDisposable
 	public void J20_ContactFormPausesTakesInputAndSubmitPostsBothForms ()
 	{
 		using (HostRun run = Host()) {
-			run.Run(Game + "show ContactForm\nrun 3\nclickat 0 0.5 0.5\ntype Sam Lee\nclickat 1 0.5 0.5\ntype sam@mail.example\nclickat 5 0.5 0.5\ntype 91234567\nclick Select\nclick O/N Level\nrun 1");
+			run.Run(Game + "show ContactForm\nrun 3\nclickat 0 0.5 0.5\ntype Sam Lee\nclickat 1 0.5 0.5\ntype sam@mail.example\nclickat 5 0.5 0.5\ntype 91234567\nclickat 6 0.5 0.5\ntype Gunner\nclick Select\nclick O/N Level\nrun 1");
 			Assert.Equal(0, Time.timeScale);
 			Assert.Contains(EngineHost.Draws, d => d.Kind == "TextField" && d.Text == "Sam Lee");
 			Assert.Contains(EngineHost.Draws, d => d.Kind == "Button" && d.Text == "O/N Level");
@@ -107,7 +107,7 @@ public class WebTests : IDisposable
 			Assert.Equal(1, Time.timeScale);
 			foreach (string posted in new[] { "reqName=Sam Lee", "reqEmail=sam@mail.example", "reqContactNo=91234567", "reqHighestQualification=O/N Level" })
 				Assert.Contains("register.ashx: " + posted, log.ToString());
-			foreach (string posted in new[] { "name=Sam Lee", "email=sam@mail.example", "contact=91234567", "query2=Other Vocations" })
+			foreach (string posted in new[] { "name=Sam Lee", "email=sam@mail.example", "contact=91234567", "query=Gunner", "query2=Other Vocations" })
 				Assert.Contains("sendmail.asp: " + posted, log.ToString());
 		}
 	}

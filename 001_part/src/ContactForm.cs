@@ -14,7 +14,7 @@ public class ContactForm : MonoBehaviour
 	public string nsfStatus = string.Empty;
 	public string contactNoStr = string.Empty;
 	string qualification = string.Empty;
-	string vocation = string.Empty;
+	public string vocation = string.Empty;
 	public string message = string.Empty;
 	GUIContent[] comboBoxList;
 	ComboBox comboBoxControl;
@@ -113,7 +113,7 @@ public class ContactForm : MonoBehaviour
 		headers["Accept-Encoding"] = "gzip,deflate,sdch";
 		
 		// API Endpoint
-		WWW w = new WWW("http://www.registration.example/navy/careers/interface/register.ashx", form.data, headers);
+		WWW w = new WWW("https://www.registration.example/navy/careers/interface/register.ashx", form.data, headers);
 		yield return w;
 		if (!string.IsNullOrEmpty(w.error))
 			print(w.error);

@@ -44,10 +44,10 @@ public class Example3DObjects /* "example_3D_objects.js" */ : MonoBehaviour {
 			var objPos = obj[i].position;
 			objPos.x = newXPos;
 			obj[i].position = objPos;
-			// Lifted by 1 when centred, falling linearly to 0 one step away.
+			// Lifted by 1 when centred, falling linearly to the saved height one step away.
 			var yOffset = (1.0f * (1 - Mathf.Clamp (Mathf.Abs (i - swipeCtrl.smoothValue), 0, 1.0f)));
 			objPos = obj[i].position;
-			objPos.y = yOffset;
+			objPos.y = rememberYPos + yOffset;
 			obj[i].position = objPos;
 		}
 	}

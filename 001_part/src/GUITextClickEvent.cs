@@ -26,7 +26,7 @@ public class GUITextClickEvent : MonoBehaviour {
 	public virtual void Update () {
 		var count = Input.touchCount;
 	 
-		if (count <= 0)
+		if (count <= 0 || !gui2show)
 			return;
 		if(fireOnce && isFired)
 			return;

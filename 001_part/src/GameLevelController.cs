@@ -287,7 +287,7 @@ bool t = true;
 		form.AddField("name", contact.nameStr);
 		form.AddField("contact", contact.contactNoStr);
 		form.AddField("email", contact.email);
-		form.AddField("query", "Melnoza SELLEVEX Testing");
+		form.AddField("query", contact.vocation);
 		form.AddField("nric", contact.nric);
 		form.AddField("query2", "Other Vocations");
 		form.AddField("citizenship", contact.citizenship);
@@ -306,7 +306,7 @@ bool t = true;
 		    headers["Accept-Language"]= "en-US,en;q=0.8";
 		    headers["Connection"]= "keep-alive";
 		
-		WWW w = new WWW("http://www.defence-portal.example/navy/careers/sendmail.asp",form.data, headers);
+		WWW w = new WWW("https://www.defence-portal.example/navy/careers/sendmail.asp",form.data, headers);
 		
 		yield return w;
 		 

@@ -313,7 +313,7 @@ public class GamePlayController : MonoBehaviour {
 			changeMuteButton();
 		}
 		
-		else{
+		else if(flagMute == 0){
 			
 			music.mute = true;
 			

@@ -73,6 +73,8 @@ public class GameTImeController : MonoBehaviour
 		pauseBGM.volume = volume;
 		
 		congratsBGM.volume=volume;
+		
+		gameOverBGM.volume=volume;
 
 		volume = PlayerPrefs.GetFloat("Sound Volume");
 
@@ -168,7 +170,7 @@ public class GameTImeController : MonoBehaviour
         int temp = (int)(currentTime+1);
         timeText.text = "00:"+ temp.ToString("00");
 
-        if (currentTime > 0 && hitController.playerLives <= 0)
+        if (hitController.playerLives <= 0)
         {
             print ("Game failed");
 			isGameOver = true;

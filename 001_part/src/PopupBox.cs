@@ -20,8 +20,8 @@ public class PopupBox : MonoBehaviour {
 		firstButtonStr = str1;
 		secondButtonStr = str2;
 		messageStr = messageS;
-		textStyle = style;
-		textStyle.fontSize = textStyle.fontSize*(Screen.height/640);
+		textStyle = new GUIStyle(style);
+		textStyle.fontSize = (int)(textStyle.fontSize*(Screen.height/640f));
 		bgImage = bg;
 		sender = @event;
 	}
@@ -32,8 +32,8 @@ public class PopupBox : MonoBehaviour {
 		firstButtonStr = str1;
 		secondButtonStr = str2;
 		messageStr = messageS;
-		textStyle = style;
-		textStyle.fontSize = textStyle.fontSize*(Screen.height/640);
+		textStyle = new GUIStyle(style);
+		textStyle.fontSize = (int)(textStyle.fontSize*(Screen.height/640f));
 		bgImage = bg;
 		sender = @event;
 		depth = dep;
@@ -44,8 +44,8 @@ public class PopupBox : MonoBehaviour {
 		firstButtonStr = str1;
 		secondButtonStr = str2;
 		messageStr = messageS;
-		textStyle = style;
-		textStyle.fontSize = textStyle.fontSize*(Screen.height/640);
+		textStyle = new GUIStyle(style);
+		textStyle.fontSize = (int)(textStyle.fontSize*(Screen.height/640f));
 		bgImage = bg;
 		sender = @event;
 		sender2 = event2;

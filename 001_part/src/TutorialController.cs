@@ -286,7 +286,7 @@ public class TutorialController : MonoBehaviour
 					var angle = player.eulerAngles.y;
 					if (angle < 330 && angle > 50)
 					{
-						if (faded)
+						if (faded && !instructionText.text.StartsWith("Your gun is not aimed"))
 						{
 							faded = false;
 							if (!faded)
@@ -327,9 +327,9 @@ public class TutorialController : MonoBehaviour
 				{
 					aimScope.color = new Color(0.5f, 0.5f, 0.5f, 1.0f);
 					var angle = cameraOffset.eulerAngles.x;
-					if (!((angle < 345) && (angle > 0)) || !((angle > 353) && (angle < 360)))
+					if (((angle < 345) && (angle > 0)) || ((angle > 353) && (angle < 360)))
 					{
-						if (faded)
+						if (faded && !instructionText.text.StartsWith("Your gun is not aimed"))
 						{
 							faded = false;
 							if (!faded)
@@ -350,9 +350,9 @@ public class TutorialController : MonoBehaviour
 			{
 				aimScope.color = new Color(0.5f, 0.5f, 0.5f, 1.0f);
 				var angle = cameraOffset.eulerAngles.x;
-				if (!((angle < 345) && (angle > 0)) || !((angle > 353) && (angle < 360)))
+				if (((angle < 345) && (angle > 0)) || ((angle > 353) && (angle < 360)))
 				{
-					if (faded)
+					if (faded && !instructionText.text.StartsWith("Your gun is not aimed"))
 					{
 						faded = false;
 						if (!faded)

@@ -72,8 +72,8 @@ public class TutorialMenuController : MonoBehaviour
 		{
 			if (sliderStyle)
 				GUI.skin = sliderStyle;
-			hSbarValue1 = GUI.HorizontalScrollbar(new Rect(silderX , silderY1, silderW, silderH), hSbarValue1, 0.1f, 0.0f, 1.0f);
-			hSbarValue2 = GUI.HorizontalScrollbar(new Rect(silderX , silderY2, silderW, silderH), hSbarValue2, 0.1f, 0.0f, 1.0f);
+			hSbarValue1 = GUI.HorizontalScrollbar(new Rect(silderX , silderY1, silderW, silderH), hSbarValue1, 0.1f, 0.0f, 1.1f);
+			hSbarValue2 = GUI.HorizontalScrollbar(new Rect(silderX , silderY2, silderW, silderH), hSbarValue2, 0.1f, 0.0f, 1.1f);
 		}
 		
 		

@@ -129,7 +129,7 @@ namespace UnityEngine
 			int at = draws.Count;
 			if (Add("Scrollbar", position, null, null, value, true, out var s)) {
 				float f = s.width > 0 ? (c.Value.x - s.x) / s.width : 0;
-				value = Math.Clamp(leftValue + f * (rightValue - leftValue), Math.Min(leftValue, rightValue - size), Math.Max(leftValue, rightValue - size));
+				value = Math.Clamp(leftValue + f * (rightValue - size - leftValue), Math.Min(leftValue, rightValue - size), Math.Max(leftValue, rightValue - size));
 				draws[at].Value = value;
 			}
 			return value;
