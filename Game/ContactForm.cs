@@ -5,8 +5,8 @@ using System.Collections;
 public class ContactForm : MonoBehaviour
 {
 	
-	float textFieldWidth = (float)190;
-	float textFieldHeight = (float)30;
+	float textFieldWidth = 190f;
+	float textFieldHeight = 30f;
 	public string nameStr = string.Empty;
 	public string email = string.Empty;
 	public string nric = string.Empty;

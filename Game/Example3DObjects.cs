@@ -19,7 +19,7 @@ public class Example3DObjects /* "example_3D_objects.js" */ : MonoBehaviour {
 	public virtual void Start ()  {
 		xDist = (maxXPos - minXPos);
 		xDistFactor = (1f / xDist);
-		if (!(bool)swipeCtrl)
+		if (!swipeCtrl)
 			swipeCtrl = (SwipeControl)gameObject.AddComponent (typeof(SwipeControl));
 		swipeCtrl.skipAutoSetup = true;
 		swipeCtrl.clickEdgeToSwitch = false;

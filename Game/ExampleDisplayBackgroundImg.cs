@@ -8,7 +8,7 @@ public class ExampleDisplayBackgroundImg /* "example_3D_background.js" */ : Mono
 	public Texture2D img;
 
 	public virtual void OnGUI ()  {
-		if ((bool)img) {
+		if (img) {
 			GUI.depth = 100;
 			var matAngle = Quaternion.identity;
 			matAngle.eulerAngles = new Vector3 (0, 0, 0);

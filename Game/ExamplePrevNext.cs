@@ -8,7 +8,7 @@ public class ExamplePrevNext /* "swipe_control_prev_next.js" */ : MonoBehaviour 
 	public SwipeControl swipeCtrl;
 
 	public virtual void Awake ()  {
-		if (!(bool)swipeCtrl)
+		if (!swipeCtrl)
 			swipeCtrl = (SwipeControl)GetComponent ("SwipeControl");
 	}
 

@@ -86,7 +86,7 @@ public class SharePopupBox : MonoBehaviour
 				float buttonW = (100 * Screen.width)/ 960f;
 				float buttonH = (40 *Screen.height)/ 640f;
 				
-				textStyle2.fontSize=((int)(16 * Screen.width)/ 960);
+				textStyle2.fontSize=(16 * Screen.width)/ 960;
 				
 				GUI.DrawTexture(new Rect(startx,starty,scaleW,scaleH),bgImage2,ScaleMode.StretchToFill);	
 				GUI.Box(new Rect(startx*1.2f , starty*1.2f, (scaleW/1.4f), (scaleH/1.3f) ),messageStr,textStyle2);

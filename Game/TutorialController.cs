@@ -13,10 +13,10 @@ public class TutorialController : MonoBehaviour
 	public Transform target;
 	public Transform cameraOffset;
 	public float levelStartTimer = 1.5f;
-	public float titleStayTimer = (float)3;
-	public float titleFadeOutTimer = (float)1;
+	public float titleStayTimer = 3f;
+	public float titleFadeOutTimer = 1f;
 	public float successStartTimer = 0.75f;
-	public float successStayTimer = (float)4;
+	public float successStayTimer = 4f;
 	public Transform titleText3D;
 	public Transform wellDone3D;
 	public Transform trainningShip;
@@ -36,7 +36,7 @@ public class TutorialController : MonoBehaviour
 	Joystick moveScript;
 	PlayerRelativeControl cameraScript;
 	Vector3 centerPostion;
-	float aimCount = (float)2;
+	float aimCount = 2f;
 	bool isSuccess;
 	bool isUpFinished;
 	bool isDownFinished;
@@ -94,8 +94,8 @@ public class TutorialController : MonoBehaviour
 		TextMesh mesh3d = (TextMesh)titleText3D.GetComponent(typeof(TextMesh));
 		
 		levelStartTimer = 1.5f;
-		titleStayTimer = (float)3;
-		titleFadeOutTimer = (float)1;
+		titleStayTimer = 3f;
+		titleFadeOutTimer = 1f;
 		var tempCode1 = currentLevel;
 		if (tempCode1 == 1)
 		{
@@ -108,7 +108,7 @@ public class TutorialController : MonoBehaviour
 			cameraOffset.eulerAngles = angles;
 			titleText.active = true;
 			titleText.text = "BEARING";
-			StartCoroutine(Fade.use.Alpha(titleText.material, (float)0, (float)1, (float)4, EaseType.easeInOut));
+			StartCoroutine(Fade.use.Alpha(titleText.material, 0f, 1f, 4f, EaseType.easeInOut));
 		}
 		else if (tempCode1 == 2)
 		{
@@ -118,7 +118,7 @@ public class TutorialController : MonoBehaviour
 			GameFlagController.moveHorizonOnly = false;
 			titleText.active = true;
 			titleText.text = "ELEVATION";
-			StartCoroutine(Fade.use.Alpha(titleText.material, (float)0, (float)1, (float)4, EaseType.easeInOut));
+			StartCoroutine(Fade.use.Alpha(titleText.material, 0f, 1f, 4f, EaseType.easeInOut));
 		}
 		else if (tempCode1 == 3)
 		{
@@ -129,7 +129,7 @@ public class TutorialController : MonoBehaviour
 			GameFlagController.moveHorizonOnly = false;
 			titleText.active = true;
 			titleText.text = "FIRE BUTTON";
-			StartCoroutine(Fade.use.Alpha(titleText.material, (float)0, (float)1, (float)4, EaseType.easeInOut));
+			StartCoroutine(Fade.use.Alpha(titleText.material, 0f, 1f, 4f, EaseType.easeInOut));
 		}
 		else if (tempCode1 == 4)
 		{
@@ -143,7 +143,7 @@ public class TutorialController : MonoBehaviour
 			GameFlagController.moveHorizonOnly = false;
 			titleText.active = true;
 			titleText.text = "RETALIATION";
-			StartCoroutine(Fade.use.Alpha(titleText.material, (float)0, (float)1, (float)4, EaseType.easeInOut));
+			StartCoroutine(Fade.use.Alpha(titleText.material, 0f, 1f, 4f, EaseType.easeInOut));
 		}
 	}
 	
@@ -215,8 +215,8 @@ public class TutorialController : MonoBehaviour
 		isSuccess = true;
 		cameraScript.enabled = false;
 		titleText.text = "MISSION ACCOMPLISHED";
-		StartCoroutine(Fade.use.Alpha(titleText.material, (float)0, (float)1, 2.0f));
-		yield return new WaitForSeconds((float)5);
+		StartCoroutine(Fade.use.Alpha(titleText.material, 0f, 1f, 2.0f));
+		yield return new WaitForSeconds(5f);
 		
 		Destroy(passedGameObject);
 		Application.LoadLevel("TutorialScreen");
@@ -254,7 +254,7 @@ public class TutorialController : MonoBehaviour
 			if (!faded)
 			{
 				faded = true;
-				StartCoroutine(Fade.use.Alpha(instructionText.material, (float)0, (float)1, (float)1));
+				StartCoroutine(Fade.use.Alpha(instructionText.material, 0f, 1f, 1f));
 			}
 		}
 		if (currentLevel == 1)
@@ -293,7 +293,7 @@ public class TutorialController : MonoBehaviour
 							{
 								faded = true;
 								instructionText.text = "Your gun is not aimed at the target. Adjust your bearing.";
-								StartCoroutine(Fade.use.Alpha(instructionText.material, (float)0, (float)1, (float)1));
+								StartCoroutine(Fade.use.Alpha(instructionText.material, 0f, 1f, 1f));
 							}
 						}
 					}
@@ -336,7 +336,7 @@ public class TutorialController : MonoBehaviour
 							{
 								faded = true;
 								instructionText.text = "Your gun is not aimed at the target. Adjust your elevation.";
-								StartCoroutine(Fade.use.Alpha(instructionText.material, (float)0, (float)1, (float)1));
+								StartCoroutine(Fade.use.Alpha(instructionText.material, 0f, 1f, 1f));
 							}
 						}
 					}
@@ -359,7 +359,7 @@ public class TutorialController : MonoBehaviour
 						{
 							faded = true;
 							instructionText.text = "Your gun is not aimed at the target. Adjust your elevation.";
-							StartCoroutine(Fade.use.Alpha(instructionText.material, (float)0, (float)1, (float)1));
+							StartCoroutine(Fade.use.Alpha(instructionText.material, 0f, 1f, 1f));
 						}
 					}
 				}
