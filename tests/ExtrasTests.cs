@@ -3,13 +3,13 @@ using System.Collections;
 using UnityEngine;
 using Xunit;
 
-// The extras: the swipe examples (J26), SendEmail (J27), the LogTest console command (J28), and Wait's real-time wait.
+// The extras: the swipe examples, SendEmail, the LogTest console command, and Wait's real-time wait.
 public class ExtrasTests
 {
 	static Transform At (string name) { return EngineHost.FindAny(name).transform; }
 
 	[Fact]
-	public void J26_SwipeTurnsObjectsAndSlidesCarousel ()
+	public void SwipeTurnsObjectsAndSlidesCarousel ()
 	{
 		using (HostRun run = new HostRun()) {
 			// Only the control under the swipe turns: 480 px over 288 px a step rounds to 2 quarter turns.
@@ -30,7 +30,7 @@ public class ExtrasTests
 	}
 
 	[Fact]
-	public void J26_PrevNextStepAndDisableAtEnds ()
+	public void PrevNextStepAndDisableAtEnds ()
 	{
 		using (HostRun run = new HostRun()) {
 			string output = run.Run("load ExamplePrevNext\nrun 1\nclick Previous\nclick Next\nclick Next\nclick Next\nrun 1\nclick Next");
@@ -44,7 +44,7 @@ public class ExtrasTests
 	}
 
 	[Fact]
-	public void J26_ImagesTurnAndBackgroundDrawsCentred ()
+	public void ImagesTurnAndBackgroundDrawsCentred ()
 	{
 		using (HostRun run = new HostRun("1280x720")) {
 			run.Run("load ExampleRotateMatrixes\nrun 30");
@@ -54,14 +54,14 @@ public class ExtrasTests
 	}
 
 	[Fact]
-	public void J27_SendEmailOpensMailtoOnStart ()
+	public void SendEmailOpensMailtoOnStart ()
 	{
 		using (HostRun run = new HostRun())
 			Assert.Contains("OpenURL: mailto:player@mail.example?subject=My%20Gmail%20Test&body=From%20unity", run.Run("load SendEmail\nrun 1"));
 	}
 
 	[Fact]
-	public void J28_LogTestCountsFrames ()
+	public void LogTestCountsFrames ()
 	{
 		using (HostRun run = new HostRun()) {
 			Assert.Contains("PowerupCount 33", run.Run("load LogTest\nrun 10\nconsole LogTest"));

@@ -2,7 +2,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// The game, NavyBase (J11-J18, J22, J25), run through the host's typed commands.
+// The game, NavyBase, run through the host's typed commands.
 public class GameTests
 {
 	// The game past the first-game gyro question.
@@ -35,7 +35,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J11_FirstGameAsksForGyro ()
+	public void FirstGameAsksForGyro ()
 	{
 		using (HostRun run = new HostRun()) {
 			string output = run.Run("load NavyBase\nrun 3\nprint\nclick YES\nrun 2\nprint");
@@ -56,7 +56,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J12_AimAndShoot ()
+	public void AimAndShoot ()
 	{
 		using (HostRun run = new HostRun()) {
 			run.Run(Start + "run 40");
@@ -81,7 +81,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J13_EnemiesCircleChargeAndFire ()
+	public void EnemiesCircleChargeAndFire ()
 	{
 		using (HostRun run = new HostRun()) {
 			run.Run(Start + "run 40");
@@ -108,7 +108,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J14_LevelsAndTimer ()
+	public void LevelsAndTimer ()
 	{
 		using (HostRun run = new HostRun()) {
 			Assert.Contains("text TimeText \"00:60\"", run.Run("load NavyBase\nrun 1\nprint"));
@@ -141,7 +141,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J15_GameOverAndReplay ()
+	public void GameOverAndReplay ()
 	{
 		using (HostRun run = new HostRun()) {
 			run.Run(Start);
@@ -167,7 +167,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J15_LastLifeLostAsTheClockRunsOutEndsTheGame ()
+	public void LastLifeLostAsTheClockRunsOutEndsTheGame ()
 	{
 		using (HostRun run = new HostRun()) {
 			run.Run(Start);
@@ -179,7 +179,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J16_Pause ()
+	public void Pause ()
 	{
 		using (HostRun run = new HostRun()) {
 			string output = run.Run(Start + "run 30\ntap PAUSE\nrun 3\naudio");
@@ -205,7 +205,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J17_Share ()
+	public void Share ()
 	{
 		using (HostRun run = new HostRun()) {
 			run.Run(Start);
@@ -234,7 +234,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J18_GameLinks ()
+	public void GameLinks ()
 	{
 		using (HostRun run = new HostRun()) {
 			run.Run(Start);
@@ -257,7 +257,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J22_MusicPlaylist ()
+	public void MusicPlaylist ()
 	{
 		using (HostRun run = new HostRun()) {
 			Assert.Contains("playing Music battle1", run.Run(Start + "audio"));
@@ -267,7 +267,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J25_TimeGlowPulses ()
+	public void TimeGlowPulses ()
 	{
 		using (HostRun run = new HostRun()) {
 			run.Run(Start);

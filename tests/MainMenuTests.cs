@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The main menu and the tutorial menu (J1-J5) and the touch buttons and layout they use (J23, J24).
+// The main menu and the tutorial menu and the touch buttons and layout they use.
 public class MainMenuTests
 {
 	const string Menu = "load MainScreen\nrun 3\n";
@@ -26,7 +26,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void J1_StartLoadsTheTutorialOnTheFirstRunThenTheGame ()
+	public void StartLoadsTheTutorialOnTheFirstRunThenTheGame ()
 	{
 		using (HostRun run = new HostRun()) {
 			Assert.Contains("Analytics: MainMenu/START_GAME 1", run.Run(Menu + "tap START\nrun 2"));
@@ -41,7 +41,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void J2_FirstStartStoresVolumesSlidersSetThemAndMuteToggles ()
+	public void FirstStartStoresVolumesSlidersSetThemAndMuteToggles ()
 	{
 		using (HostRun run = new HostRun()) {
 			run.Run(Menu);
@@ -62,7 +62,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void J3_LinksOpenTheirPagesAndLogEvents ()
+	public void LinksOpenTheirPagesAndLogEvents ()
 	{
 		using (HostRun run = new HostRun()) {
 			string output = run.Run(Menu + "tap LEARN_MORE_touch\ntap TERMS_touch");
@@ -74,7 +74,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void J4_TutorialMenuSlidesWrapsShowsSlidersAndGoesBack ()
+	public void TutorialMenuSlidesWrapsShowsSlidersAndGoesBack ()
 	{
 		using (HostRun run = new HostRun()) {
 			run.Run(Menu + "tap TUTORIAL\nrun 3\ntap BACK\nrun 30");
@@ -98,7 +98,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void J5_TryLoadsTheTutorialAtTheShownLesson ()
+	public void TryLoadsTheTutorialAtTheShownLesson ()
 	{
 		using (HostRun run = new HostRun()) {
 			run.Run(Menu + "tap TUTORIAL\nrun 3\ntap NEXT\nrun 30\ntap TRY\nrun 3");
@@ -111,7 +111,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void J23_LayoutScalesFromTheDesign ()
+	public void LayoutScalesFromTheDesign ()
 	{
 		using (HostRun run = new HostRun("1920x1280")) {
 			run.Run(Menu);
@@ -128,7 +128,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void J24_ButtonsGrowWhilePressedAndFireOnRelease ()
+	public void ButtonsGrowWhilePressedAndFireOnRelease ()
 	{
 		using (HostRun run = new HostRun()) {
 			run.Run(Menu);

@@ -26,7 +26,7 @@ public class TutorialTests
 	}
 
 	[Fact]
-	public void J6_BearingTurnsOnlyWarnsFarOffAndSucceedsOnTarget ()
+	public void BearingTurnsOnlyWarnsFarOffAndSucceedsOnTarget ()
 	{
 		using (HostRun run = new HostRun()) {
 			run.Run("load TutorialBase\nrun 170\ntap RightJoystick");
@@ -49,7 +49,7 @@ public class TutorialTests
 	}
 
 	[Fact]
-	public void J7_ElevationNeedsRaisingTheGun ()
+	public void ElevationNeedsRaisingTheGun ()
 	{
 		using (HostRun run = new HostRun()) {
 			PassLesson(2);
@@ -71,7 +71,7 @@ public class TutorialTests
 	}
 
 	[Fact]
-	public void J8_FireButtonMissSplashesAndHitDestroysTarget ()
+	public void FireButtonMissSplashesAndHitDestroysTarget ()
 	{
 		using (HostRun run = new HostRun()) {
 			PassLesson(3);
@@ -89,7 +89,7 @@ public class TutorialTests
 	}
 
 	[Fact]
-	public void J9_ShipChargesFiresBackAndSinkingItSucceeds ()
+	public void ShipChargesFiresBackAndSinkingItSucceeds ()
 	{
 		using (HostRun run = new HostRun()) {
 			PassLesson(4);
@@ -117,7 +117,7 @@ public class TutorialTests
 	}
 
 	[Fact]
-	public void J10_QuitAsksNoResumesYesLeaves ()
+	public void QuitAsksNoResumesYesLeaves ()
 	{
 		using (HostRun run = new HostRun()) {
 			PassLesson(3);

@@ -9,7 +9,7 @@ using UnityEngine;
 using WebServices;
 using Xunit;
 
-// The QR page, the contact forms and the access tokens (J19-J21), each against the web service started on a free port.
+// The QR page, the contact forms and the access tokens, each against the web service started on a free port.
 public class WebTests : IDisposable
 {
 	const string Game = "load NavyBase\nrun 3\nclick NO\nrun 1\n";
@@ -56,7 +56,7 @@ public class WebTests : IDisposable
 	static int Count (string text, string part) { return Regex.Matches(text, Regex.Escape(part)).Count; }
 
 	[Fact]
-	public void J19_RedeemShowsThisDevicesQRCodeSavesItAndCloses ()
+	public void RedeemShowsThisDevicesQRCodeSavesItAndCloses ()
 	{
 		using (HostRun run = Host()) {
 			OpenQRPage(run);
@@ -78,7 +78,7 @@ public class WebTests : IDisposable
 	}
 
 	[Fact]
-	public void J19_AFailingServiceIsRetriedThreeTimesThenRetryGetsTheImage ()
+	public void AFailingServiceIsRetriedThreeTimesThenRetryGetsTheImage ()
 	{
 		service.Stop();
 		using (HostRun run = Host()) {
@@ -94,7 +94,7 @@ public class WebTests : IDisposable
 	}
 
 	[Fact]
-	public void J20_ContactFormPausesTakesInputAndSubmitPostsBothForms ()
+	public void ContactFormPausesTakesInputAndSubmitPostsBothForms ()
 	{
 		using (HostRun run = Host()) {
 			run.Run(Game + "show ContactForm\nrun 3\nclickat 0 0.5 0.5\ntype Sam Lee\nclickat 1 0.5 0.5\ntype sam@mail.example\nclickat 5 0.5 0.5\ntype 91234567\nclickat 6 0.5 0.5\ntype Gunner\nclick Select\nclick O/N Level\nrun 1");
@@ -119,7 +119,7 @@ public class WebTests : IDisposable
 	}
 
 	[Fact]
-	public void J21_TokenRequestsReachTheServiceAndLogItsErrors ()
+	public void TokenRequestsReachTheServiceAndLogItsErrors ()
 	{
 		using (HostRun run = Host()) {
 			Assert.DoesNotContain("w.error", GetTokens(run));
